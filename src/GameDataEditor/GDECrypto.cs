@@ -35,7 +35,7 @@ namespace GameDataEditor {
 						{
 							using (CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
 							{
-								int byteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+								int byteCount = cryptoStream.ReadAtLeast(plainTextBytes, plainTextBytes.Length, false);
 								returnVal = System.Text.Encoding.UTF8.GetString(plainTextBytes, 0, byteCount);
 							}
 						}
