@@ -104,7 +104,7 @@ public static partial class Scenes
 		foreach (var row in new[] { "Empty", "Full" })
 		{
 			var r = Go(row, gm.WaveStar.transform).transform;
-			for (int i = 0; i < 3; i++) Go("Star" + i, r, row == "Empty");
+			for (int i = 0; i < 3; i++) Icon("Star" + i, r, row == "Empty" ? "empty star" : "star", row == "Empty");
 		}
 
 		var cont = ui.continuePopup = Popup<PlayPopup>("ContinuePopup", c);
@@ -125,7 +125,7 @@ public static partial class Scenes
 		foreach (var row in new[] { "Empty", "Full" })
 		{
 			var r = Go(row, stars).transform;
-			for (int i = 0; i < 3; i++) Go("Star" + i, r, row == "Empty");
+			for (int i = 0; i < 3; i++) Icon("Star" + i, r, row == "Empty" ? "empty star" : "star", row == "Empty");
 		}
 		Btn("Restart", over.transform, "Restart", gm.ReStartPress);
 		Btn("SongList", over.transform, "Song list", ui.GoSongListClick);

@@ -113,7 +113,11 @@ public static class Host
 		{
 			string here = path + child.name;
 			var text = child.GetComponent<Text>();
+			var toggle = child.GetComponent<Toggle>();
 			if (text != null) Console.WriteLine("  " + here + ": " + text.text.Replace("\n", " / "));
+			var image = child.GetComponent<Image>();
+			if (toggle != null) Console.WriteLine("  " + here + ": " + (toggle.isOn ? "[on]" : "[off]"));
+			if (image != null && (image.overrideSprite ?? image.sprite) != null) Console.WriteLine("  " + here + ": [image " + (image.overrideSprite ?? image.sprite).name + "]");
 			Print(child, here + "/");
 		}
 	}

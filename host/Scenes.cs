@@ -41,6 +41,14 @@ public static partial class Scenes
 
 	static Image Picture(string name, Transform parent, bool active = true) => Go(name, parent, active).AddComponent<Image>();
 
+	// An icon that the player sees while it is active: a blank placeholder sprite with a name.
+	static Image Icon(string name, Transform parent, string sprite, bool active = true)
+	{
+		var image = Picture(name, parent, active);
+		image.sprite = new Sprite { name = sprite };
+		return image;
+	}
+
 	static Button Btn(string name, Transform parent, string label, UnityAction click = null)
 	{
 		var b = Go(name, parent).AddComponent<Button>();

@@ -45,7 +45,7 @@ public static partial class Scenes
 		var stars = Go("Stars", s).transform;
 		Blanks(stars, 0, 2);
 		var filled = Go("Filled", stars).transform;
-		for (int i = 0; i < 3; i++) Go("Star" + i, filled, false);
+		for (int i = 0; i < 3; i++) Icon("Star" + i, filled, "star", false);
 		sl.instrumentButton = Btn("Instrument", s, "Instrument", sl.InstrumentClick).gameObject;
 		Picture("Icon", sl.instrumentButton.transform);
 		sl.modeButton = Btn("Mode", s, "Mode", sl.ModeClick).gameObject;
@@ -69,7 +69,7 @@ public static partial class Scenes
 			b.AddComponent<AnimatedButton>().onClick.AddPersistentListener(() => sl.ShopBuyClick(index));
 			Label("Name", b.transform, names[i]);
 			Label("Price", b.transform, prices[i]);
-			Go(i == 1 ? "GoldMark" : "RubyMark", b.transform, i > 0);
+			Icon("Mark", b.transform, i == 1 ? "gold" : "ruby", i > 0);
 		}
 
 		var gold = sl.GoldPopup = Popup<Popup>("GoldPopup", c);
@@ -106,8 +106,8 @@ public static partial class Scenes
 		for (int i = 0; i < 3; i++)
 		{
 			var star = Go("Star" + i, stars).transform;
-			Go("Full", star, false);
-			Go("Empty", star);
+			Icon("Full", star, "star", false);
+			Icon("Empty", star, "empty star");
 		}
 		var order = Go("Order", song).transform;
 		Go("Bg", order);
@@ -116,9 +116,9 @@ public static partial class Scenes
 		Go("Bg", play);
 		Go("Icon", play);
 		Label("Label", play, "Play");
-		Go("Lock", play, false);
-		Go("RubyMark", play, false);
-		Go("GoldMark", play, false);
+		Icon("Lock", play, "lock", false);
+		Icon("RubyMark", play, "ruby", false);
+		Icon("GoldMark", play, "gold", false);
 
 		var ad = Go("Ad", cell.transform, false).transform;
 		Go("Bg", ad);

@@ -81,8 +81,11 @@ namespace UnityEngine
 			foreach (var go in objects.Where(g => !before.Contains(g)).ToList()) if (go.activeInHierarchy) AwakeTree(go);
 		}
 
+		static long frameCount;
+
 		public static void Frame()
 		{
+			frameCount++;
 			var posted = nextFrame.ToList();
 			nextFrame.Clear();
 			foreach (var a in posted) Guard(a);
@@ -190,6 +193,7 @@ namespace UnityEngine
 		static bool Ready(Coroutine co)
 		{
 			if (!co.owner || (co.owner.gameObject != null && !co.owner.gameObject.activeInHierarchy)) { co.done = true; return false; }
+			if (co.frame == frameCount) return false;
 			switch (co.wait)
 			{
 				case WaitForSeconds _: return Time.time + 1e-6 >= co.resumeAt;
@@ -215,6 +219,7 @@ namespace UnityEngine
 				}
 				if (top.Current is IEnumerator nested) { co.stack.Push(nested); continue; }
 				co.wait = top.Current;
+				co.frame = frameCount;
 				if (co.wait is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
 				return;
 			}

@@ -107,6 +107,7 @@ namespace UnityEngine
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal double resumeAt;
+		internal long frame;
 		internal bool done;
 	}
 
