@@ -24,7 +24,8 @@ public static class Play
 	// A fresh install: no save file and no saved game-data values.
 	public static void Fresh()
 	{
-		if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
+		Directory.CreateDirectory(DataPath);
+		foreach (var file in Directory.GetFiles(DataPath)) File.Delete(file);
 		Environment.SetEnvironmentVariable("STANDIN_AD", null);
 	}
 
