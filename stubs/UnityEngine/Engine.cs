@@ -86,11 +86,12 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			frameCount++;
+			var live = objects.Where(g => g.activeInHierarchy).ToList();
+			foreach (var b in Behaviours(live)) if (!b.started && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
+			// Answers from the platform arrive once the new objects have started.
 			var posted = nextFrame.ToList();
 			nextFrame.Clear();
 			foreach (var a in posted) Guard(a);
-			var live = objects.Where(g => g.activeInHierarchy).ToList();
-			foreach (var b in Behaviours(live)) if (!b.started && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
 			foreach (var b in Behaviours(live)) Call(b, "FixedUpdate");
 			Physics.Step();
 			foreach (var b in Behaviours(live)) Call(b, "Update");
