@@ -134,17 +134,7 @@ public static partial class Scenes
 
 		ui.OneButtonPopup = OneButton(c);
 
-		var ad = ui.fackBookAdPopup = Popup<PlayPopup>("GameAdPopup", c);
-		var media = Go("Media", ad.transform).transform;
-		Blanks(media, 0, 9);
-		Picture("AdImage", media, false);
-		Label("AdTitle", ad.transform, "");
-		Label("AdBody", ad.transform, "");
-		Go("Frame3", ad.transform);
-		AdAction(ad.transform, ui.FackbookAdClick, 1);
-		Btn("Close", ad.transform, "Close", ui.FacebookFail);
-		Btn("AdChoices", ad.transform, "i", ui.AdchoicesClick).transform.localPosition = new Vector3(360, 0, 0);
-		Label("AdChoicesText", ad.transform, "AdChoices").transform.localScale = new Vector3(0, 1, 1);
+		ui.fackBookAdPopup = AdPopup<PlayPopup>("GameAdPopup", c, null, ui.FackbookAdClick, ui.FacebookFail, ui.AdchoicesClick);
 	}
 
 	static void RetroTank()

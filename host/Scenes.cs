@@ -136,17 +136,7 @@ public static partial class Scenes
 		Btn("Quit", end.transform, "Quit", () => { mm.CheckClosed(); mm.QuitGame(); });
 		CloseButton(end);
 
-		var ad = mm.fackBookAdPopup = Popup<Popup>("EndAdPopup", c);
-		var media = Go("Media", ad.transform).transform;
-		Blanks(media, 0, 9);
-		Picture("AdImage", media, false);
-		Label("AdTitle", ad.transform, "");
-		Label("AdBody", ad.transform, "");
-		Btn("Quit", ad.transform, "Quit", () => { mm.CheckClosed(); mm.QuitGame(); });
-		AdAction(ad.transform, mm.FackbookAdClick, 1);
-		CloseButton(ad);
-		Btn("AdChoices", ad.transform, "i", mm.AdchoicesClick).transform.localPosition = new Vector3(360, 0, 0);
-		Label("AdChoicesText", ad.transform, "AdChoices").transform.localScale = new Vector3(0, 1, 1);
+		var ad = mm.fackBookAdPopup = AdPopup<Popup>("EndAdPopup", c, () => { mm.CheckClosed(); mm.QuitGame(); }, mm.FackbookAdClick, null, mm.AdchoicesClick);
 
 		var homeAd = mm.fackBookAdPopup2 = Popup<Popup>("HomeAdPopup", c);
 		var cover = Go("Media", homeAd.transform).transform;
@@ -166,6 +156,26 @@ public static partial class Scenes
 
 		mm.OneButtonPopup = OneButton(c);
 		mm.Loading = Label("Loading", c, "Loading...", false).gameObject;
+	}
+
+	// A native ad popup in the order that the code reads: the image at Media/9, title, body, a quit button where
+	// there is one, the call to action, close, the AdChoices tab (folded at x 360) and its text (folded at scale 0).
+	static GameObject AdPopup<T>(string name, Transform canvas, UnityAction quit, UnityAction click, UnityAction close, UnityAction choices) where T : Popup
+	{
+		var ad = Popup<T>(name, canvas);
+		var media = Go("Media", ad.transform).transform;
+		Blanks(media, 0, 9);
+		Picture("AdImage", media, false);
+		Label("AdTitle", ad.transform, "");
+		Label("AdBody", ad.transform, "");
+		if (quit != null) Btn("Quit", ad.transform, "Quit", quit);
+		else Go("Frame3", ad.transform);
+		AdAction(ad.transform, click, 1);
+		if (close != null) Btn("Close", ad.transform, "Close", close);
+		else CloseButton(ad);
+		Btn("AdChoices", ad.transform, "i", choices).transform.localPosition = new Vector3(360, 0, 0);
+		Label("AdChoicesText", ad.transform, "AdChoices").transform.localScale = new Vector3(0, 1, 1);
+		return ad;
 	}
 
 	// An ad's call-to-action button: its text stands at child textIndex.

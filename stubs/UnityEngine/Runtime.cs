@@ -101,15 +101,13 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
 	}
@@ -137,7 +135,6 @@ namespace UnityEngine
 		internal Dictionary<int, bool> parameters = new Dictionary<int, bool>();
 		public static int StringToHash(string name) => name.Aggregate(17, (h, ch) => h * 31 + ch);
 		public void SetBool(int id, bool value) => parameters[id] = value;
-		public bool GetBool(int id) => parameters.TryGetValue(id, out var v) && v;
 		public void SetTrigger(int id) => parameters[id] = true;
 		internal override void OnCloned() => parameters = new Dictionary<int, bool>(parameters);
 	}
