@@ -52,7 +52,7 @@ namespace GooglePlayGames
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			if (progress >= 100) unlocked.Add(achievementID);
+			if (authenticated && progress >= 100) unlocked.Add(achievementID);
 			Later(() => callback(authenticated));
 		}
 

@@ -37,8 +37,8 @@ namespace UnityEngine
 		// Drops every object and pending call, then loads the scene: a fresh start of the player.
 		public static void Start(string scene)
 		{
-			foreach (var go in objects.ToList()) go.destroyed = true;
-			objects.Clear(); coroutines.Clear(); invokes.Clear(); nextFrame.Clear(); toDestroy.Clear(); prefabs.Clear();
+			foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
+			coroutines.Clear(); invokes.Clear(); nextFrame.Clear(); toDestroy.Clear(); prefabs.Clear();
 			Time.time = 0; QuitRequested = false; Input.pressed.Clear();
 			Random.source = new System.Random(0);
 			DG.Tweening.DOTween.KillAll();
