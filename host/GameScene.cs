@@ -114,7 +114,7 @@ public static partial class Scenes
 		Label("Message", rubyRow, "");
 		Btn("RubyButton", rubyRow, "2 Rubies", ui.RubyContinue);
 		Btn("FreeContinue", cont.transform, "Free continue", ui.FreeContinue);
-		Btn("NoThanks", cont.transform, "No thanks", ui.ContinueClose);
+		Btn("NoThanks", cont.transform, "No thanks", ui.ContinueClose).onClick.AddPersistentListener(cont.GetComponent<Popup>().Close2);
 
 		var over = ui.gameOverPopup = Popup<PlayPopup>("GameOverPopup", c);
 		Go("Bg", over.transform);

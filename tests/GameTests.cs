@@ -264,6 +264,7 @@ public class GameTests
 		TapAll(16);
 		TapNext(3);
 		string results = Play.Then("wait 1.7", "click NoThanks", "wait 1.6", "show");
+		Assert.DoesNotContain("ContinuePopup/", results);
 		Assert.Contains("GameOverPopup/Result/Result: Complete!", results);
 		Assert.Contains("GameOverPopup/Result/Score: 16", results);
 		Assert.Contains("GameOverPopup/Result/Top: Top:16", results);
