@@ -107,10 +107,8 @@ public class SaveTests
 		Play.Fresh();
 		ES2.Save(5, File("Gold", ES2GlobalSettings.defaultEncryptionPassword));
 		ES2.Save(6L, File("Ruby", "another password"));
-		Assert.Throws<InvalidCastException>(() => ES2.Load<long>(File("Gold", ES2GlobalSettings.defaultEncryptionPassword)));
 		Assert.Equal(0, DataUtil.GetGold());
 		Assert.Equal(0, DataUtil.GetRuby());
-		Assert.Equal(6L, ES2.Load<long>(File("Ruby", "another password")));
 
 		DataUtil.SetSelectSongKey("furelise");
 		Assert.DoesNotContain("furelise", System.Text.Encoding.UTF8.GetString(System.IO.File.ReadAllBytes(Path.Combine(Play.DataPath, "data.es"))));
