@@ -19,15 +19,22 @@ public class GameTests
 
 	static Transform NextChick() => Game.chickList.Where(c => c.gameObject.activeSelf).OrderBy(c => c.GetComponent<ChickDetect>().noteCount).FirstOrDefault();
 
+	// The next chick once it is near the penguins, when a player taps.
+	static ChickDetect NearChick()
+	{
+		var next = NextChick();
+		return next != null && next.localPosition.z - Game.cameraOrbit.transform.localPosition.z < 3 ? next.GetComponent<ChickDetect>() : null;
+	}
+
 	// Waits, as a player does, for the next chick to come near, then taps its lane (or the lane given).
 	static string TapNext(int? lane = null)
 	{
 		var printed = new StringBuilder();
 		for (int i = 0; i < 1000; i++)
 		{
-			var next = NextChick();
-			if (next != null && next.localPosition.z - Game.cameraOrbit.transform.localPosition.z < 3)
-				return printed + Play.Then("click Lane" + (lane ?? next.GetComponent<ChickDetect>().groundIndex));
+			var near = NearChick();
+			if (near != null)
+				return printed + Play.Then("click Lane" + (lane ?? near.groundIndex));
 			printed.Append(Play.Then("wait 0.02"));
 		}
 		throw new Exception("no chick came");
@@ -45,9 +52,9 @@ public class GameTests
 		{
 			foreach (var c in Game.chickList.Select(c => c.GetComponent<ChickDetect>()).Where(c => known.Add((c, c.noteCount))))
 				seen.Add((c.groundIndex, c.playSoundfileName, t));
-			var next = NextChick();
-			if (next != null && next.localPosition.z - Game.cameraOrbit.transform.localPosition.z < 3)
-				Play.Then("click Lane" + next.GetComponent<ChickDetect>().groundIndex);
+			var near = NearChick();
+			if (near != null)
+				Play.Then("click Lane" + near.groundIndex);
 			else
 				Play.Then("wait 0.02");
 		}

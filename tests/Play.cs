@@ -34,13 +34,9 @@ public static class Play
 		var output = new StringWriter();
 		var was = Console.Out;
 		Console.SetOut(output);
-		try
-		{
-			Host.Start(scene);
-			foreach (var c in commands) if (!Host.Execute(c)) break;
-		}
+		try { Host.Start(scene); }
 		finally { Console.SetOut(was); }
-		return output.ToString();
+		return output + Then(commands);
 	}
 
 	// More commands in the same run, without a new start.

@@ -49,6 +49,9 @@ namespace DG.Tweening
 		internal static Tweener To(object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration) =>
 			To(target, get, set, end, duration, (a, b) => a + b, Vector3.Lerp);
 
+		internal static Tweener To(object target, Func<float> get, Action<float> set, float end, float duration) =>
+			To(target, get, set, end, duration, (a, b) => a + b, (a, b, k) => a + (b - a) * k);
+
 		internal static Tweener Punch(Transform target, Func<Vector3> get, Action<Vector3> set, Vector3 punch, float duration, int vibrato)
 		{
 			var t = To(target, get, set, punch, duration, (a, b) => a, (a, b, k) =>
@@ -113,14 +116,15 @@ namespace DG.Tweening
 		public static Tweener DOLocalMove(this Transform t, Vector3 end, float duration) =>
 			DOTween.To(t, () => t.localPosition, v => t.localPosition = v, end, duration);
 
+		// One axis of a vector moves; the others stay as they are.
 		public static Tweener DOLocalMoveX(this Transform t, float end, float duration) =>
-			DOTween.To(t, () => t.localPosition, v => t.localPosition = v, new Vector3(end, 0, 0), duration, (a, b) => new Vector3(a.x + b.x, a.y, a.z), (a, b, k) => new Vector3(a.x + (b.x - a.x) * k, a.y, a.z));
+			DOTween.To(t, () => t.localPosition.x, x => t.localPosition = new Vector3(x, t.localPosition.y, t.localPosition.z), end, duration);
 
 		public static Tweener DOLocalMoveZ(this Transform t, float end, float duration) =>
-			DOTween.To(t, () => t.localPosition, v => t.localPosition = v, new Vector3(0, 0, end), duration, (a, b) => new Vector3(a.x, a.y, a.z + b.z), (a, b, k) => new Vector3(a.x, a.y, a.z + (b.z - a.z) * k));
+			DOTween.To(t, () => t.localPosition.z, z => t.localPosition = new Vector3(t.localPosition.x, t.localPosition.y, z), end, duration);
 
 		public static Tweener DOScaleX(this Transform t, float end, float duration) =>
-			DOTween.To(t, () => t.localScale, v => t.localScale = v, new Vector3(end, 0, 0), duration, (a, b) => new Vector3(a.x + b.x, a.y, a.z), (a, b, k) => new Vector3(a.x + (b.x - a.x) * k, a.y, a.z));
+			DOTween.To(t, () => t.localScale.x, x => t.localScale = new Vector3(x, t.localScale.y, t.localScale.z), end, duration);
 
 		public static Tweener DOLocalRotate(this Transform t, Vector3 end, float duration, RotateMode mode = RotateMode.Fast) =>
 			DOTween.To(t, () => t.localRotation, q => t.localRotation = q, Quaternion.Euler(end), duration, (a, b) => a * b, Quaternion.Slerp);
@@ -135,7 +139,7 @@ namespace DG.Tweening
 			DOTween.Punch(t, () => t.localPosition, v => t.localPosition = v, punch, duration, vibrato);
 
 		public static Tweener DOFieldOfView(this Camera c, float end, float duration) =>
-			DOTween.To(c, () => c.fieldOfView, v => c.fieldOfView = v, end, duration, (a, b) => a + b, (a, b, k) => a + (b - a) * k);
+			DOTween.To(c, () => c.fieldOfView, v => c.fieldOfView = v, end, duration);
 
 		public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, false);
 		public static int DORewind(this Component target, bool includeDelay = true) => DOTween.Kill(target, true);
