@@ -116,11 +116,8 @@ public class GooglePlayGame : MonoBehaviour
         {
             if (success)
             {
-                // An empty id leaves the default unset, so the list of all leaderboards is shown.
-                if (!id.Equals(string.Empty))
-                {
-                    ((PlayGamesPlatform)Social.Active).SetDefaultLeaderboardForUI(id);
-                }
+                // An empty id clears the default, so the list of all leaderboards is shown.
+                ((PlayGamesPlatform)Social.Active).SetDefaultLeaderboardForUI(id.Equals(string.Empty) ? null : id);
 
                 ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI();
             }

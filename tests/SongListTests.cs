@@ -168,10 +168,15 @@ public class SongListTests
 		GooglePlayGame.Instance.Login();
 		GooglePlayGame.Instance.ReportScore(12, "PLACEHOLDER_LEADERBOARD_TWINKLE_TWINKLE_A_LITTLE_STAR");
 		GooglePlayGame.Instance.ReportScore(8, "PLACEHOLDER_LEADERBOARD_TWINKLE_TWINKLE_A_LITTLE_STAR");
+		GooglePlayGame.Instance.ReportScore(30, "PLACEHOLDER_LEADERBOARD_FUR_ELISE");
 		GooglePlayGame.Instance.unAchievement("ACHIEVEMENT_ID_LEVEL_5");
-		string boards = Play.Then("wait 0.1", "click Leaderboards", "click Achievements", "click Cell0/Play", "click Ranking");
-		Assert.Contains("[leaderboard] PLACEHOLDER_LEADERBOARD_TWINKLE_TWINKLE_A_LITTLE_STAR: 12", boards);
-		Assert.Contains("[achievements] ACHIEVEMENT_ID_LEVEL_5", boards);
+		string song = Play.Then("wait 0.1", "click Achievements", "click Cell0/Play", "click Ranking");
+		Assert.Contains("[leaderboard] PLACEHOLDER_LEADERBOARD_TWINKLE_TWINKLE_A_LITTLE_STAR: 12", song);
+		Assert.DoesNotContain("FUR_ELISE", song);
+		Assert.Contains("[achievements] ACHIEVEMENT_ID_LEVEL_5", song);
+		string every = Play.Then("click StartPopup/Close", "click Leaderboards");
+		Assert.Contains("[leaderboard] PLACEHOLDER_LEADERBOARD_TWINKLE_TWINKLE_A_LITTLE_STAR: 12", every);
+		Assert.Contains("[leaderboard] PLACEHOLDER_LEADERBOARD_FUR_ELISE: 30", every);
 	}
 
 	[Fact]
