@@ -287,6 +287,7 @@ public class GameManager : MonoBehaviour {
 
         bool isFinish = false;
         int finishNote = 0;
+        bool firstRest = false;
 
         // This scans back from the end for the last non-rest token, so that token's chick carries
         // isFinish. The loop stops before index 0, so finishNote stays 0 when every later token is
@@ -314,10 +315,9 @@ public class GameManager : MonoBehaviour {
             bool isRest = false;
             bool isSharp = false;
             bool isSame = false;
-            bool firstRest = false;
 
-            // Rest tokens are skipped here, so a rest never spawns a chick or a sound and never
-            // adds to the delay.
+            // Rest tokens before the first note are skipped here. A later rest spawns no chick or
+            // sound but adds its duration to the delay.
             if (noteArray[0].Equals("0") && !firstRest)
             {
                 continue;
@@ -325,13 +325,18 @@ public class GameManager : MonoBehaviour {
 
             firstRest = true;
 
-            // On a continue, the first playable token waits half a second and then jumps ahead by
-            // noteCount, counting the loop's own increment, so notes already spawned before the
-            // stop are not spawned again.
+            // On a continue, the first playable token waits half a second and then jumps to the
+            // token that starts note noteCount + 1, counted as NoteSetting counts: a rest is no
+            // note and a chord is one. Notes already spawned before the stop are not spawned again.
             if (isContinue)
             {
                 yield return new WaitForSeconds(0.5f);
-                i += noteCount - 1;
+                int passed = 0;
+                while (i < arrary.Length && (arrary[i].Split('@')[0].Equals("0") || (i > 0 && arrary[i - 1].IndexOf("*") != -1) || passed++ < noteCount))
+                {
+                    i++;
+                }
+                i--;
                 isContinue = false;
                 continue;
             }
@@ -440,7 +445,7 @@ public class GameManager : MonoBehaviour {
                 }
                 else if (noteArray[1] == "323")
                 {
-                    delayValue = delayValue + (((beatRate / 8) + (beatRate / 8 / 2)) / 3);
+                    delayValue = delayValue + ((beatRate / 8 / 3));
                 }
             }
         }

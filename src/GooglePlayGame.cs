@@ -151,7 +151,7 @@ public class GooglePlayGame : MonoBehaviour
             double rank =  (data.PlayerScore.rank / (float)data.ApproximateCount)*100;
             // Scores[0] is the single top entry requested, so the board must hold at least one
             // score.
-            songList.StartGamePopup.transform.GetChild(12).GetComponent<Text>().text = string.Format("{0} out of {1}th({2:0.##}%)\n\nWorld Top {3}", data.ApproximateCount, data.PlayerScore.rank, Math.Round(rank / 0.01) * 0.01, data.Scores[0].value);
+            songList.StartGamePopup.transform.GetChild(12).GetComponent<Text>().text = string.Format("{1}th out of {0}({2:0.##}%)\n\nWorld Top {3}", data.ApproximateCount, data.PlayerScore.rank, Math.Round(rank / 0.01) * 0.01, data.Scores[0].value);
             });
     }
 
@@ -265,8 +265,11 @@ public class GooglePlayGame : MonoBehaviour
         }
         else
         {
-            // On failure only a warning is logged.
+            // On failure the loading overlay closes and the player is told the download failed.
             Debug.LogWarning("Error selecting save game: " + status);
+            gm.Loading.SetActive(false);
+            gm.OneButtonSetting("Data download from the cloud server failed.  Please check cloud server login status.", "close");
+            gm.OneButtonClick();
         }
     }
 
@@ -300,8 +303,12 @@ public class GooglePlayGame : MonoBehaviour
         }
         else
         {
-            // On failure only a warning is logged.
+            // On failure the loading overlay closes and the player is told the save or the
+            // download failed.
             Debug.LogWarning("Error opening game: " + status);
+            gm.Loading.SetActive(false);
+            gm.OneButtonSetting(mSaving ? "Failed to save to the cloud server.  Please check cloud server login status." : "Data download from the cloud server failed.  Please check cloud server login status.", "close");
+            gm.OneButtonClick();
         }
     }
 

@@ -263,6 +263,8 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 			cellView.transform.GetChild (1).gameObject.SetActive(false);
 
 			string key = allKeys[dataIndex];	   
+			// The song's own row: rows below an inserted ad row sit one further down.
+			int songRow = (isAdView && dataIndex > DataUtil.GetSelectSongRow () + 1) ? dataIndex - 1 : dataIndex;
 
 			GDEMusicData musicData;
 			if(!GDEDataManager.DataDictionary.TryGetCustom(dataList[dataIndex], out musicData))
@@ -289,7 +291,7 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 			}
 
 			//순서
-			cellView.transform.GetChild (0).GetChild (4).GetChild (1).GetComponent<Text> ().text = (dataIndex + 1).ToString ();
+			cellView.transform.GetChild (0).GetChild (4).GetChild (1).GetComponent<Text> ().text = (songRow + 1).ToString ();
 
 			//플레이버튼
 			Button playButton = cellView.transform.GetChild (0).GetChild (5).GetComponent<Button> ();
@@ -328,7 +330,7 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 				
 			playButton.onClick.RemoveAllListeners();
 			playButton.onClick.AddListener(() => {
-				StartPopClick(musicData, key, dataIndex, cellView);
+				StartPopClick(musicData, key, songRow, cellView);
 			}); 
 
 		}

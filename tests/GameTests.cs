@@ -89,7 +89,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void RestsAreSkippedSharpsNamedAndChordsSpreadOverFreeLanes()
+	public void RestsHoldTheirLengthSharpsAreNamedAndChordsSpreadOverFreeLanes()
 	{
 		Play.Fresh();
 		DataUtil.SetCurrentInstrument(2);
@@ -99,7 +99,8 @@ public class GameTests
 		Assert.Equal("C52#_guiter", elise[1].sound);
 		Assert.Equal(new[] { 2, 1, 2, 1, 2, 0 }, elise.Take(6).Select(c => c.lane));
 		Assert.Equal("C41_guiter", elise[9].sound);
-		Near(0.5, elise[9].time - elise[8].time);
+		// A quarter note, then an eighth rest.
+		Near(0.75, elise[9].time - elise[8].time);
 
 		Play.Fresh();
 		Start("odetojoy");
@@ -227,6 +228,18 @@ public class GameTests
 		Assert.Equal(spawned + 1, Game.noteCount);
 		TapNext(0);
 		Assert.Contains("GameOverPopup/Result/Result: Fail!", Play.Then("wait 1.8", "show"));
+
+		// Past a rest, the song resumes at the first note not yet spawned.
+		Play.Fresh();
+		DataUtil.SetRuby(2);
+		Start("furelise");
+		TapAll(7);
+		TapNext(3);
+		Assert.Equal(10, Game.noteCount);
+		Play.Then("wait 2.7", "click RubyButton", "wait 1.2");
+		int left = Game.chickList.Count;
+		Play.Then("click Lane" + NextChick().GetComponent<ChickDetect>().groundIndex);
+		Assert.Equal("C43_piano", Chicks(left).Last().sound);
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -91,6 +92,14 @@ public class HomeTests
 			PlayGamesPlatform.Instance.SavedGame.ReadBinaryData(meta, (status, data) => snapshot = data));
 		Play.Then("wait 0.1");
 		Assert.Equal(DataUtil.LoadAllData(), GameData.FromBytes(snapshot).Data);
+
+		// A save that can't be opened, as with no network, still ends the loading and says so.
+		var loading = Play.Find<MainManager>().Loading;
+		Play.Then("click OK");
+		loading.SetActive(true);
+		GooglePlayGame.Instance.SavedGameOpened(SavedGameRequestStatus.InternalError, null);
+		Assert.False(loading.activeSelf);
+		Assert.Contains("OneButtonPopup/Message: Failed to save to the cloud server.", Play.Then("show"));
 	}
 
 	[Fact]
@@ -107,6 +116,13 @@ public class HomeTests
 
 		string restarted = Play.Then("click OK", "wait 0.1");
 		Assert.Contains("[scene] HomeScenePortrait", restarted);
+
+		// A load that can't be opened still ends the loading and says so.
+		var loading = Play.Find<MainManager>().Loading;
+		loading.SetActive(true);
+		GooglePlayGame.Instance.LoadGameOpened(SavedGameRequestStatus.InternalError, null);
+		Assert.False(loading.activeSelf);
+		Assert.Contains("OneButtonPopup/Message: Data download from the cloud server failed.", Play.Then("show"));
 	}
 
 	[Fact]

@@ -126,7 +126,7 @@ public class SongListTests
 		GooglePlayGame.Instance.Login();
 		GooglePlayGame.Instance.ReportScore(30, "PLACEHOLDER_LEADERBOARD_FUR_ELISE");
 		string shown = Play.Then("wait 0.1", "click Cell4/Play", "wait 0.1", "show");
-		Assert.Contains("StartPopup/Rank: 1 out of 1th(100%) /  / World Top 30", shown);
+		Assert.Contains("StartPopup/Rank: 1th out of 1(100%) /  / World Top 30", shown);
 	}
 
 	[Fact]
