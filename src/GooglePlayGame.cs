@@ -161,7 +161,7 @@ public class GooglePlayGame : MonoBehaviour
     }
 
     /// <summary>
-    /// 銅錠顫婢姆踣渦 
+    /// Saves the local data to the cloud.
     /// </summary>
     public void SaveButton()
     {
@@ -194,7 +194,7 @@ public class GooglePlayGame : MonoBehaviour
     }
 
     /// <summary>
-    /// 饜翹煦橦
+    /// Loads the cloud save over the local data.
     /// </summary>
     public void LoadButton()
     {
@@ -228,7 +228,7 @@ public class GooglePlayGame : MonoBehaviour
         });
     }
 
-    #region 賒俴誑
+    #region Saved game callbacks
 
     public void LoadGameOpened(SavedGameRequestStatus status, ISavedGameMetadata game)
     {
