@@ -281,7 +281,7 @@ public class GameManager : MonoBehaviour {
 
         // The song is a '#'-separated list of tokens shaped "note@duration", where a note of "0"
         // is a rest.
-        string[] arrary = noteInfo.Split('#');
+        string[] tokens = noteInfo.Split('#');
 
         float delayValue = 0;
 
@@ -292,9 +292,9 @@ public class GameManager : MonoBehaviour {
         // This scans back from the end for the last non-rest token, so that token's chick carries
         // isFinish. The loop stops before index 0, so finishNote stays 0 when every later token is
         // a rest.
-        for (int i = arrary.Length - 1; i > 0; i--)
+        for (int i = tokens.Length - 1; i > 0; i--)
         {
-            string[] noteArray = arrary[i].Split('@');
+            string[] noteArray = tokens[i].Split('@');
 
             if (!noteArray[0].Equals("0"))
             {
@@ -303,14 +303,14 @@ public class GameManager : MonoBehaviour {
             }
         }
 
-        for (int i = 0; i < arrary.Length; i++)
+        for (int i = 0; i < tokens.Length; i++)
         {
             if (i == finishNote)
             {
                 isFinish = true;
             }
 
-            string[] noteArray = arrary[i].Split('@');
+            string[] noteArray = tokens[i].Split('@');
 
             bool isRest = false;
             bool isSharp = false;
@@ -332,7 +332,7 @@ public class GameManager : MonoBehaviour {
             {
                 yield return new WaitForSeconds(0.5f);
                 int passed = 0;
-                while (i < arrary.Length && (arrary[i].Split('@')[0].Equals("0") || (i > 0 && arrary[i - 1].IndexOf("*") != -1) || passed++ < noteCount))
+                while (i < tokens.Length && (tokens[i].Split('@')[0].Equals("0") || (i > 0 && tokens[i - 1].IndexOf("*") != -1) || passed++ < noteCount))
                 {
                     i++;
                 }

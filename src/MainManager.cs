@@ -36,8 +36,8 @@ public class MainManager : MonoBehaviour
         System.DateTime now = System.DateTime.Now;
         // Whole days since the time stored by CheckClosed; a gap of 23 hours gives 0, so the home
         // ad is only requested after a full day.
-        int resultTier4Data = (now - DataUtil.GetTime()).Days;
-        if (resultTier4Data >= 1)
+        int elapsedDays = (now - DataUtil.GetTime()).Days;
+        if (elapsedDays >= 1)
         {
             apm.CallAndroid_facebookHomeAdCall("1");
         }

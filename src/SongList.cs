@@ -141,18 +141,18 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 
 	private void LevelSetting(){
 		for(int i = 0; i < dataLevelList.Count; i++){
-			GDELevelData t_tunicData;
-			if(!GDEDataManager.DataDictionary.TryGetCustom(dataLevelList[i], out t_tunicData))
+			GDELevelData levelData;
+			if(!GDEDataManager.DataDictionary.TryGetCustom(dataLevelList[i], out levelData))
 			{
 				Debug.LogError("Error reading tunic data!");
 			}
 			
-			if(DataUtil.GetExp() <= t_tunicData.EXP){
-				DataUtil.SetLevel(t_tunicData.LEVEL);				
-				LevelText.text = "LV " + t_tunicData.LEVEL.ToString();
+			if(DataUtil.GetExp() <= levelData.EXP){
+				DataUtil.SetLevel(levelData.LEVEL);				
+				LevelText.text = "LV " + levelData.LEVEL.ToString();
 
 
-				float LevelBarWidth = (100 - (((t_tunicData.EXP - DataUtil.GetExp()) * 100) / t_tunicData.RANGE));
+				float LevelBarWidth = (100 - (((levelData.EXP - DataUtil.GetExp()) * 100) / levelData.RANGE));
 								
 				LevelPercentText.text = string.Format ("{0} %",((int)LevelBarWidth).ToString ());
 				LevelBar.localScale = new Vector3( LevelBarWidth / 100, 1 , 1);
