@@ -56,13 +56,13 @@ public class CharacterManger : MonoBehaviour {
 	public void cameraComplete(bool isContinue) {
 		for(int i = 0; i < charactorList.Count; i++) {
 			Animator ani = charactorList[i].GetComponent<Animator>();
-			charactorList[i].GetComponent<PenguinDetect>().speed = 3f;
+			charactorList[i].GetComponent<PenguinDetect>().speed = Constants.PenguinSpeed;
 			if(ani != null) {
 				ani.SetBool(moveHash, true);
 			}
 		}
 		
-		this.speed = 3f;
+		this.speed = Constants.PenguinSpeed;
 		gameManager.StartCoroutine(gameManager.Accompaniment(gameManager.musicData.SONG, Constants.SongMode, isContinue));
 		gameManager.controllButtonActive(true);
 	}

@@ -110,7 +110,7 @@ public class GameManager : MonoBehaviour {
         chickSpeed = musicData.CHICK_SPEED;
         chickSpeedValue = musicData.CHICK_SPEED_VALUE;
         chickSpeedRate = musicData.CHICK_SPEED_RATE;
-        chickSize = 2f;
+        chickSize = Constants.ChickSize;
     }
 
     IEnumerator GameStart()
@@ -147,7 +147,7 @@ public class GameManager : MonoBehaviour {
             rotate = new Vector3(62f, 0f, 0f);
             beforeField = 100f;
             field = 50f;
-            modeValue = 2.8f;
+            modeValue = Constants.ModeValue;
         }
         camera.transform.DOLocalMove(pos, 2f).SetDelay(0.2f);
         camera.transform.DOLocalRotate(rotate, 2f, RotateMode.FastBeyond360).SetDelay(0.2f).SetEase(Ease.InOutCubic);
@@ -268,7 +268,7 @@ public class GameManager : MonoBehaviour {
 
     public IEnumerator Accompaniment(string noteInfo, int mode, bool isContinue)
     {
-        if (mode == 0)
+        if (mode == Constants.ACCMode)
         {
             yield return new WaitForSeconds(noteMoveSec);
         }
@@ -368,11 +368,11 @@ public class GameManager : MonoBehaviour {
             {
                 // Mode 0 only plays the accompaniment sounds after the noteMoveSec lead-in. Mode 1
                 // spawns the chicks for the round.
-                if (mode == 0)
+                if (mode == Constants.ACCMode)
                 {
                     StartCoroutine(SoundPlay(noteArray, delayValue, isSharp));
                 }
-                if (mode == 1)
+                if (mode == Constants.SongMode)
                 {
                     StartCoroutine(SongNotePlay(noteArray, delayValue, isSharp, isFinish, isSame));
                 }
@@ -615,7 +615,7 @@ public class GameManager : MonoBehaviour {
             chick.transform.DOKill();
             // Chicks spawn ahead of the camera orbit by 30/modeValue. That is 30 units in
             // adventure mode and about 10.7 units otherwise.
-            chick.transform.localPosition = new Vector3(0f, 0f, cameraOrbit.transform.localPosition.z + 30f / this.modeValue);
+            chick.transform.localPosition = new Vector3(0f, 0f, cameraOrbit.transform.localPosition.z + Constants.ChickStartZ / this.modeValue);
             chick.transform.localRotation = Quaternion.Euler(new Vector3(0f, 180f, 0f));
             chick.transform.localScale = new Vector3(chickSize, chickSize, chickSize);
             chick.GetComponent<ChickDetect>().gameManager = this;
@@ -647,7 +647,7 @@ public class GameManager : MonoBehaviour {
         }
 
         design.GetComponent<GroundDetect>().gameManager = this;
-        designZ += 34.1f;
+        designZ += Constants.DesingObjectZ;
     }
 
     public void ReStartPress()

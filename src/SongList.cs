@@ -666,8 +666,8 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 
 				scroller.ClearAll ();
 
-				dataList.Insert (DataUtil.GetSelectSongRow () + 1, "adrow");
-				allKeys.Insert (DataUtil.GetSelectSongRow () + 1, "adrow");
+				dataList.Insert (DataUtil.GetSelectSongRow () + 1, Constants.AdRow);
+				allKeys.Insert (DataUtil.GetSelectSongRow () + 1, Constants.AdRow);
 
 				scroller.ReloadData();
 				scroller.JumpToDataIndex ( DataUtil.GetSelectSongRow (), 0, 0f, false, vScrollerTweenType, 0f);
@@ -756,8 +756,8 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 		
 				scroller.ClearAll ();
 		
-				dataList.Insert (DataUtil.GetSelectSongRow () + 1, "adrow");
-				allKeys.Insert (DataUtil.GetSelectSongRow () + 1, "adrow");
+				dataList.Insert (DataUtil.GetSelectSongRow () + 1, Constants.AdRow);
+				allKeys.Insert (DataUtil.GetSelectSongRow () + 1, Constants.AdRow);
 
 				scroller.ReloadData();
 				scroller.JumpToDataIndex ( DataUtil.GetSelectSongRow (), 0, 0f, false, vScrollerTweenType, 0f);
