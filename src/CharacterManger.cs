@@ -30,14 +30,14 @@ public class CharacterManger : MonoBehaviour {
 	IEnumerator CreateCharacter() {
 		yield return null;
 		for(int i = 0; i < gameManager.groundAllObject.transform.childCount; i++) {
-			Transform characterObject = ((GameObject)(Instantiate(Resources.Load<GameObject>("Prefabs/Penguin" + (i + 1))))).transform;
-			Transform ground = gameManager.groundAllObject.transform.GetChild(i).transform;
+			Transform characterObject = Instantiate(Resources.Load<GameObject>("Prefabs/Penguin" + (i + 1))).transform;
+			Transform ground = gameManager.groundAllObject.transform.GetChild(i);
 			characterObject.parent = ground;
 			characterObject.GetComponent<PenguinDetect>().speed = speed;
 			characterObject.GetComponent<PenguinDetect>().characterManager = this;
 			characterObject.GetComponent<PenguinDetect>().index = i;
 			characterObject.localPosition = new Vector3(0, 0, 0);
-			charactorList.Add(characterObject.transform);
+			charactorList.Add(characterObject);
 		}
 	}
 	
@@ -142,7 +142,7 @@ public class CharacterManger : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if((bool)cameraObject) {
+		if(cameraObject) {
 			playerPos = cameraObject.position;
 			playerPrevPos = playerPos;
 			cameraObject.Translate(Vector3.forward * speed* Time.deltaTime,Space.Self);

@@ -115,7 +115,7 @@ public class GameManager : MonoBehaviour {
 
     IEnumerator GameStart()
     {
-        GameObject instrumet = Instantiate(Resources.Load<GameObject>("Prefabs/"+instrument));
+        Instantiate(Resources.Load<GameObject>("Prefabs/"+instrument));
         yield return new WaitForSeconds(1.0f);
 
         txtReady.gameObject.SetActive(true);
@@ -312,7 +312,6 @@ public class GameManager : MonoBehaviour {
 
             string[] noteArray = tokens[i].Split('@');
 
-            bool isRest = false;
             bool isSharp = false;
             bool isSame = false;
 

@@ -81,7 +81,7 @@ public class GameUIManager : MonoBehaviour {
         opener.OpenPopup2();
         // Expects '$'-separated fields with at least six entries; fields 0, 2, 3 fill the texts
         // and field 5 is the image URL, and fewer fields throw here.
-        string[] arg = FacebookAdArg.Split(new char[] { '$' });
+        string[] arg = FacebookAdArg.Split('$');
         fackBookAdPopup.transform.GetChild(1).GetComponent<Text>().text = arg[0];
         fackBookAdPopup.transform.GetChild(2).GetComponent<Text>().text = arg[2];
         fackBookAdPopup.transform.GetChild(4).GetChild(1).GetComponent<Text>().text = arg[3];
@@ -102,8 +102,8 @@ public class GameUIManager : MonoBehaviour {
     }
 
     public void AdchoicesClick(){
-        Transform adchoices = fackBookAdPopup.transform.GetChild(6).transform;
-        Transform adchoicesText = fackBookAdPopup.transform.GetChild(7).transform;
+        Transform adchoices = fackBookAdPopup.transform.GetChild(6);
+        Transform adchoicesText = fackBookAdPopup.transform.GetChild(7);
         // At x 360 or more the AdChoices tab is collapsed: the first tap slides it open, and a tap
         // while it is open reports the click.
         if (adchoices.localPosition.x >= 360){
@@ -119,8 +119,8 @@ public class GameUIManager : MonoBehaviour {
     }
 
     public IEnumerator AdChoiceReset(){
-        Transform adchoices = fackBookAdPopup.transform.GetChild(6).transform;
-        Transform adchoicesText = fackBookAdPopup.transform.GetChild(7).transform;
+        Transform adchoices = fackBookAdPopup.transform.GetChild(6);
+        Transform adchoicesText = fackBookAdPopup.transform.GetChild(7);
         yield return new WaitForSeconds(3.0f);
         adchoices.DOLocalMoveX(360, 0.15f);
         adchoicesText.DOScaleX(0, 0.1f);
@@ -150,7 +150,7 @@ public class GameUIManager : MonoBehaviour {
 			// wait, one more tick runs before the loop ends.
 			while(!isContinueClose) {
 				yield return new WaitForSeconds (1);
-				(timeText.rectTransform).DOPunchScale (new Vector3 (1, 1, 1), 0.5f, 3, 1);
+				timeText.rectTransform.DOPunchScale (new Vector3 (1, 1, 1), 0.5f, 3, 1);
 				timeText.text = (int.Parse (timeText.text) - 1).ToString ();
 				// Reaching zero closes the popup unanswered, which is then handled like declining.
 				if (timeText.text.Equals ("0") && !isContinueClose) {
@@ -178,7 +178,7 @@ public class GameUIManager : MonoBehaviour {
 	public void GameOver(){
 		MasterAudio.PlaySound("gameover");
 		PopupOpener opener = new PlayPopupOpener ();
-		opener.popupPrefab = gameOverPopup.gameObject; 
+		opener.popupPrefab = gameOverPopup;
 		opener.m_canvas = m_canvas;
 		opener.OpenPopup2 ();
 		gameOverPopup.transform.GetChild (1).GetChild (3).GetComponent<Text> ().text = DataUtil.GetRuby().ToString();

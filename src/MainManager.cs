@@ -202,8 +202,8 @@ public class MainManager : MonoBehaviour
 
     public void AdchoicesClick()
     {
-        Transform adchoices = fackBookAdPopup.transform.GetChild(6).transform;
-        Transform adchoicesText = fackBookAdPopup.transform.GetChild(7).transform;
+        Transform adchoices = fackBookAdPopup.transform.GetChild(6);
+        Transform adchoicesText = fackBookAdPopup.transform.GetChild(7);
 
         // Position 360 or more means the AdChoices tab is folded; the first tap slides it open,
         // and a second tap while open calls the Android side.
@@ -223,8 +223,8 @@ public class MainManager : MonoBehaviour
 
     public IEnumerator AdChoiceReset()
     {
-        Transform adchoices = fackBookAdPopup.transform.GetChild(6).transform;
-        Transform adchoicesText = fackBookAdPopup.transform.GetChild(7).transform;
+        Transform adchoices = fackBookAdPopup.transform.GetChild(6);
+        Transform adchoicesText = fackBookAdPopup.transform.GetChild(7);
 
         yield return new WaitForSeconds(3);
         adchoices.DOLocalMoveX(360, 0.15f);
@@ -276,7 +276,7 @@ public class MainManager : MonoBehaviour
 
     public void AdchoicesClick2()
     {
-        Transform adchoicesText = fackBookAdPopup2.transform.GetChild(7).transform;
+        Transform adchoicesText = fackBookAdPopup2.transform.GetChild(7);
 
         Debug.Log(adchoicesText.localScale.x);
         // Scale 0 marks the folded state, the same one AdChoiceReset2 returns it to.
@@ -294,7 +294,7 @@ public class MainManager : MonoBehaviour
 
     public IEnumerator AdChoiceReset2()
     {
-        Transform adchoicesText = fackBookAdPopup2.transform.GetChild(7).transform;
+        Transform adchoicesText = fackBookAdPopup2.transform.GetChild(7);
 
         yield return new WaitForSeconds(3);
         adchoicesText.DOScaleX(0, 0.1f);

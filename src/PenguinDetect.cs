@@ -236,7 +236,7 @@ public class PenguinDetect : MonoBehaviour {
         // moving forward again.
         if(characterManager.cameraObject.transform.localPosition.z > this.transform.localPosition.z&&isStop&&!characterManager.gameManager.isKill)
         {
-            transform.localPosition = new Vector3(transform.localPosition.x,transform.localPosition.y, characterManager.cameraObject.transform.localPosition.z - 0.3f); ;
+            transform.localPosition = new Vector3(transform.localPosition.x,transform.localPosition.y, characterManager.cameraObject.transform.localPosition.z - 0.3f);
             StopAllCoroutines();
             transform.DOKill();
 

@@ -724,8 +724,8 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 
 	
 
-		Transform fin = cellView.transform.GetChild (1).GetChild (7).transform;
-		Transform fon = cellView.transform.GetChild (1).GetChild (8).transform;
+		Transform fin = cellView.transform.GetChild (1).GetChild (7);
+		Transform fon = cellView.transform.GetChild (1).GetChild (8);
 
 		if (fin.localPosition.x >= 328) {
 						fin.DOLocalMoveX (218, .3f);
@@ -739,8 +739,8 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 	}
 
 	public IEnumerator AdChoiceReset(CellView cellView){
-		Transform adchoices = cellView.transform.GetChild (1).GetChild (7).transform;
-		Transform adchoicesText = cellView.transform.GetChild (1).GetChild (8).transform;
+		Transform adchoices = cellView.transform.GetChild (1).GetChild (7);
+		Transform adchoicesText = cellView.transform.GetChild (1).GetChild (8);
 
 		yield return new WaitForSeconds (3f);
 
