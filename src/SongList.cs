@@ -724,12 +724,12 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 
 	
 
-		Transform fin = cellView.transform.GetChild (1).GetChild (7);
-		Transform fon = cellView.transform.GetChild (1).GetChild (8);
+		Transform adchoices = cellView.transform.GetChild (1).GetChild (7);
+		Transform adchoicesText = cellView.transform.GetChild (1).GetChild (8);
 
-		if (fin.localPosition.x >= 328) {
-						fin.DOLocalMoveX (218, .3f);
-						fon.DOScaleX (1, .3f);
+		if (adchoices.localPosition.x >= 328) {
+						adchoices.DOLocalMoveX (218, .3f);
+						adchoicesText.DOScaleX (1, .3f);
 						StopAllCoroutines ();
 		
 						StartCoroutine( AdChoiceReset(cellView));
