@@ -339,7 +339,7 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 	}
 
 	//시작팝업
-	private void StartPopClick(GDEMusicData musicData, string key, int dataIndex, CellView cellView){
+	private void StartPopClick(GDEMusicData musicData, string key, int songRow, CellView cellView){
 
 
 		//유료곡 구매
@@ -407,7 +407,7 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 		gameStartButton.onClick.RemoveAllListeners ();
 
 		gameStartButton.onClick.AddListener( () =>{
-			GameStart(musicData.Key, dataIndex);
+			GameStart(musicData.Key, songRow);
 		} );
 
 		Image instImg = instrumentButton.transform.GetChild (1).GetComponent<Image>();
@@ -429,9 +429,9 @@ public class SongList : MonoBehaviour, IEnhancedScrollerDelegate {
 	}
 
 	//게임 시작 
-	public void GameStart(string key, int dataIndex){
+	public void GameStart(string key, int songRow){
 		DataUtil.SetSelectSongKey(key);
-		DataUtil.SetSelectSongRow(dataIndex);
+		DataUtil.SetSelectSongRow(songRow);
 	}
 
 	//악기 버튼
